@@ -11,8 +11,15 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string objectName;
         internal bool destroyed;
+
+        /// <summary>A component's name is its object's.</summary>
+        public string name
+        {
+            get => this is Component c ? c.gameObject.name : objectName;
+            set => objectName = value;
+        }
 
         static bool Alive(Object o) => !(o is null) && !o.destroyed;
         public static bool operator ==(Object a, Object b) => Alive(a) ? ReferenceEquals(a, b) : !Alive(b);
