@@ -22,6 +22,12 @@ public abstract class Game
     protected static void Set(string key, int value) => PlayerPrefs.SetInt(key, value);
     protected static string Stamp(double minutesAgo) => DateTime.Now.AddMinutes(-minutesAgo).ToString("MM/dd/yyyy HH:mm:ss");
 
+    /// <summary>Presses the menu's buttons in turn.</summary>
+    protected static void Menus(params string[] buttons)
+    {
+        foreach (string button in buttons) Play.Tap("Menu", button);
+    }
+
     /// <summary>Back to the menu, as coming home from a round does.</summary>
     protected static void Reopen()
     {

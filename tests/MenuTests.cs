@@ -138,9 +138,7 @@ public class MenuTests : Game
     public void GunShopSpendsCoinsOnUnlockRangeAndCapacityElseOpensTheLowCoinPanel()
     {
         Set("Coins", 1300);
-        Play.Tap("Menu", "shopenterpressed");
-        Play.Tap("Menu", "weaponshoppressed");
-        Play.Tap("Menu", "shotgunshoppressed");
+        Menus("shopenterpressed", "weaponshoppressed", "shotgunshoppressed");
         Play.Tap("Shotgun1Shop", "nextbtnpressed");
         GunShop shop = Get<GunShop>("Shotgun2Shop");
         Assert.True(shop.lockpanel.activeSelf);
@@ -166,9 +164,7 @@ public class MenuTests : Game
     [Fact]
     public void InventoryOffersTheNextGunOnlyOnceItIsUnlocked()
     {
-        Play.Tap("Menu", "homeenterpressed");
-        Play.Tap("Menu", "weaponinventorypressed");
-        Play.Tap("Menu", "shotguninventorypressed");
+        Menus("homeenterpressed", "weaponinventorypressed", "shotguninventorypressed");
         GunShop first = Get<GunShop>("Shotgun1Inventory");
         Assert.False(first.nextbtn.activeSelf);
         Set("Shotgun2", 1);
@@ -320,9 +316,7 @@ public class MenuTests : Game
     [Fact]
     public void LowCoinPanelOffersTheShareOnceADayAndAVideoThatRewards()
     {
-        Play.Tap("Menu", "shopenterpressed");
-        Play.Tap("Menu", "weaponshoppressed");
-        Play.Tap("Menu", "shotgunshoppressed");
+        Menus("shopenterpressed", "weaponshoppressed", "shotgunshoppressed");
         Play.Tap("Shotgun1Shop", "nextbtnpressed");
         Play.Tap("Shotgun2Shop", "buygunpressed");
         RewardPanel panel = Get<RewardPanel>("LowCoinsPanel");

@@ -9,9 +9,7 @@ public class RoundTests : Game
     public void ChosenShotgunStartsTheNextRound()
     {
         Set("Shotgun2", 1);
-        Play.Tap("Menu", "homeenterpressed");
-        Play.Tap("Menu", "weaponinventorypressed");
-        Play.Tap("Menu", "shotguninventorypressed");
+        Menus("homeenterpressed", "weaponinventorypressed", "shotguninventorypressed");
         Play.Tap("Shotgun1Inventory", "nextbtnpressed");
         Play.Tap("Shotgun2Inventory", "gunselectpressed");
         Assert.Equal(1, Pref("ShotgunSelection"));
