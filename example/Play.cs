@@ -51,7 +51,6 @@ public static class Play
     {
         ScreenTouch aim = GameObject.Find("Aim").GetComponent<ScreenTouch>();
         aim.OnPointerDown(new PointerEventData { pointerId = 0, position = Vector2.zero });
-        Host.SetTouches(Vector2.zero);
         Host.SetTouches(new Vector2(dx, dy));
         Host.Frame();
         aim.OnPointerUp(new PointerEventData { pointerId = 0, position = new Vector2(dx, dy) });
