@@ -1,6 +1,7 @@
 // The player's side of the example: starts the game as the host does and turns commands into taps,
 // keys, drags and time. The command loop (Program.cs) and the tests both play through it.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -59,7 +60,16 @@ public static class Play
 
     public static void Wait(float seconds) => Host.Run(seconds);
 
-    /// <summary>The screen as text: each active object holding a Text, with its text.</summary>
-    public static string Show() => string.Join("\n", Host.Objects.Where(g => g.activeInHierarchy && g.GetComponent<Text>() != null)
-        .Select(g => g.name + ": " + g.GetComponent<Text>().text));
+    /// <summary>The screen as text: each active object holding a Text, with its text; then, by name, each
+    /// active object that a script on an active object points to through a GameObject or GameObject[]
+    /// field: the popups, panels and buttons that the scripts open and close.</summary>
+    public static string Show()
+    {
+        GameObject[] active = Host.Objects.Where(g => g.activeInHierarchy).ToArray();
+        HashSet<GameObject> pointed = new HashSet<GameObject>(active.SelectMany(g => g.GetComponents<MonoBehaviour>())
+            .SelectMany(b => b.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Select(f => f.GetValue(b)))
+            .SelectMany(v => v as GameObject[] ?? new[] { v as GameObject }));
+        return string.Join("\n", active.Where(g => g.GetComponent<Text>() != null).Select(g => g.name + ": " + g.GetComponent<Text>().text)
+            .Concat(active.Where(pointed.Contains).Select(g => g.name)));
+    }
 }

@@ -55,17 +55,15 @@ public static class Scenes
             menu.timetext[i] = Add<Text>("ClockText" + i, menu.levelclocks[i]);
         }
         menu.skipPopUp = Add<SkipPopup>("SkipPopup", m, false).gameObject;
-        RewardPanel lowcoins = LowCoins(Obj("Popups", m), "Menu", false);
-        menu.NotEnCoins = lowcoins.gameObject;
         menu.meatinventorypanel = Obj("meatinventorypanel", m, false);
         menu.artifactinventorypanel = Obj("artifactinventorypanel", m, false);
         Texts(menu, menu.meatinventorypanel, "deermeattext", "eaglemeattext", "seagullmeattext", "duckmeattext");
         Texts(menu, menu.artifactinventorypanel, "deerartifacttext", "eagleartifacttext", "seagullartifacttext", "duckartifacttext");
         menu.bulletModelPanel = Ammo(null).BulletModelPanel;
-        menu.shotgunshoppanel = GunPanels("Shotgun Shop", m, 0, "ShotgunSelection", false, lowcoins.gameObject);
-        menu.snipershoppanel = GunPanels("Sniper Shop", m, 2, "SnipergunnSelection", false, lowcoins.gameObject);
-        menu.shotguninventorypanel = GunPanels("Shotgun Inventory", m, 0, "ShotgunSelection", true, lowcoins.gameObject);
-        menu.sniperinventorypanel = GunPanels("Sniper Inventory", m, 2, "SnipergunnSelection", true, lowcoins.gameObject);
+        menu.shotgunshoppanel = GunPanels("Shotgun Shop", m, 0, "ShotgunSelection", false, out menu.NotEnCoins);
+        menu.snipershoppanel = GunPanels("Sniper Shop", m, 2, "SnipergunnSelection", false, out _);
+        menu.shotguninventorypanel = GunPanels("Shotgun Inventory", m, 0, "ShotgunSelection", true, out _);
+        menu.sniperinventorypanel = GunPanels("Sniper Inventory", m, 2, "SnipergunnSelection", true, out _);
         Fill(menu);
     }
 
@@ -124,6 +122,9 @@ public static class Scenes
         Ammo(noAmmo);
 
         GunsManager manager = cam.AddComponent<GunsManager>();
+        // The HUD that the four guns share: crosshair and the fire and switch buttons shown, the zoom
+        // and binocular views hidden.
+        string[] views = { "crosshair", "fireBtn", "switchBtn", "zoomcrosshair", "binoculars", "binoImage", "binoCrosshair" };
         Gun[] all = new Gun[4];
         for (int i = 0; i < 4; i++)
         {
@@ -143,10 +144,15 @@ public static class Scenes
             gun.dog = dog;
             gun.rangeDetectorAI = detector.gameObject;
             gun.message = noAmmo;
-            if (i == 0) Texts(gun, hud, "distText", "BulletText");
+            if (i == 0)
+            {
+                Texts(gun, hud, "distText", "BulletText");
+                for (int v = 0; v < views.Length; v++) typeof(Gun).GetField(views[v]).SetValue(gun, Obj(views[v], hud, v < 3));
+                gun.dogposition = Obj("dogposition", hud).transform;
+            }
             if (i > 0)
             {
-                foreach (string shared in new[] { "dogposition", "crosshair", "zoomcrosshair", "binoculars", "binoImage", "binoCrosshair", "fireBtn", "switchBtn", "distText", "BulletText" })
+                foreach (string shared in views.Concat(new[] { "dogposition", "distText", "BulletText" }))
                 {
                     FieldInfo f = typeof(Gun).GetField(shared);
                     f.SetValue(gun, f.GetValue(all[0]));
@@ -154,9 +160,6 @@ public static class Scenes
             }
             Fill(gun);
         }
-        all[0].crosshair.SetActive(true);
-        all[0].fireBtn.SetActive(true);
-        all[0].switchBtn.SetActive(true);
         manager.shotguns = new[] { all[0].gameObject, all[1].gameObject };
         manager.snipers = new[] { all[2].gameObject, all[3].gameObject };
     }
@@ -232,10 +235,12 @@ public static class Scenes
     }
 
     /// <summary>A shop or inventory screen holding the GunShop panels of one kind of gun, linked by
-    /// next and previous; a shop's screen shows the saved choice (DefaultSelectedGun).</summary>
-    static GameObject GunPanels(string name, GameObject parent, int first, string selection, bool inventory, GameObject lowcoins)
+    /// next and previous, and its own low-coin popup, which OpenShopPanel closes with the screen; a
+    /// shop's screen shows the saved choice (DefaultSelectedGun).</summary>
+    static GameObject GunPanels(string name, GameObject parent, int first, string selection, bool inventory, out GameObject lowcoins)
     {
         GameObject screen = Obj(name, parent, false);
+        lowcoins = LowCoins(screen, "Menu", false).gameObject;
         GunShop[] shops = new GunShop[2];
         for (int i = 0; i < 2; i++)
         {
