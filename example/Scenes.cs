@@ -150,7 +150,7 @@ public static class Scenes
                 for (int v = 0; v < views.Length; v++) typeof(Gun).GetField(views[v]).SetValue(gun, Obj(views[v], hud, v < 3));
                 gun.dogposition = Obj("dogposition", hud).transform;
             }
-            if (i > 0)
+            else
             {
                 foreach (string shared in views.Concat(new[] { "dogposition", "distText", "BulletText" }))
                 {
