@@ -12,6 +12,7 @@ public static class Scenes
     /// <summary>Range in metres by level, for Shotgun1, Shotgun2, Snipergun1 and Snipergun2.</summary>
     static readonly int[][] ranges = { new[] { 30, 35, 40, 45, 50 }, new[] { 35, 40, 45, 50, 55 }, new[] { 60, 70, 80, 90, 100 }, new[] { 70, 80, 90, 100, 110 } };
     static readonly string[] guns = { "Shotgun1", "Shotgun2", "Snipergun1", "Snipergun2" };
+    static readonly string[] rangeLabels = { "shotgun1", "shotgun2", "sniper1", "sniper2" };
 
     public static void Register()
     {
@@ -64,6 +65,13 @@ public static class Scenes
         menu.snipershoppanel = GunPanels("Sniper Shop", m, 2, "SnipergunnSelection", false, out _);
         menu.shotguninventorypanel = GunPanels("Shotgun Inventory", m, 0, "ShotgunSelection", true, out _);
         menu.sniperinventorypanel = GunPanels("Sniper Inventory", m, 2, "SnipergunnSelection", true, out _);
+        // Every GunShop points at the same eight range labels, one on each gun's shop and inventory panel.
+        Text[] labels = Host.Objects.Select(g => g.GetComponent<Text>()).Where(t => t && typeof(GunShop).GetField(t.name) != null).ToArray();
+        foreach (GunShop shop in Host.Objects.Select(g => g.GetComponent<GunShop>()).Where(s => s).ToArray())
+        {
+            foreach (Text label in labels) typeof(GunShop).GetField(label.name).SetValue(shop, label);
+            Fill(shop);
+        }
         Fill(menu);
     }
 
@@ -234,9 +242,9 @@ public static class Scenes
         return Fill(panel);
     }
 
-    /// <summary>A shop or inventory screen holding the GunShop panels of one kind of gun, linked by
-    /// next and previous, and its own low-coin popup, which OpenShopPanel closes with the screen; a
-    /// shop's screen shows the saved choice (DefaultSelectedGun).</summary>
+    /// <summary>A shop or inventory screen holding the GunShop panels of one kind of gun, each with its
+    /// range label, linked by next and previous, and its own low-coin popup, which OpenShopPanel closes
+    /// with the screen; a shop's screen shows the saved choice (DefaultSelectedGun).</summary>
     static GameObject GunPanels(string name, GameObject parent, int first, string selection, bool inventory, out GameObject lowcoins)
     {
         GameObject screen = Obj(name, parent, false);
@@ -261,12 +269,12 @@ public static class Scenes
             shop.shot2_rangeValues = ranges[1];
             shop.sniper1_rangeValues = ranges[2];
             shop.sniper2_rangeValues = ranges[3];
+            Add<Text>(rangeLabels[first + i] + "Range" + (inventory ? "Inventory" : "Shop"), shop.gameObject);
             shop.isnext = i == 0;
             shop.isprevious = i == 1;
         }
         shops[0].nextpanel = shops[1].gameObject;
         shops[1].previouspanel = shops[0].gameObject;
-        foreach (GunShop shop in shops) Fill(shop);
         if (!inventory) screen.AddComponent<DefaultSelectedGun>().weaponsList = shops.Select(s => s.gameObject).ToArray();
         return screen;
     }

@@ -45,9 +45,15 @@ public class AdsManager : MonoBehaviour
 
 
 		// With NoAds set, instance stays unassigned and this object is not kept across scenes, so
-		// callers of AdsManager.instance must expect null.
+		// callers of AdsManager.instance must expect null. A later load of this scene replaces the
+		// kept copy, whose banner goes with it; the new copy's splash then opens the menu.
 		if (PlayerPrefs.GetInt("NoAds") == 0)
 		{
+			if (instance != null)
+			{
+				instance.bannerView.Destroy();
+				Destroy(instance.gameObject);
+			}
 			instance = this;
 			DontDestroyOnLoad(gameObject);
 		}
@@ -158,8 +164,8 @@ public class AdsManager : MonoBehaviour
 
 	public void HandleInterstitialClosed(object sender, EventArgs args)
 	{
-		// Only slot 0 is reloaded on close, whichever interstitial raised the event.
-		int index = 0;
+		// The slot of the interstitial that raised the event is reloaded.
+		int index = Array.IndexOf(interstitials, sender);
 		loadInterstitial(index);
 	}
 

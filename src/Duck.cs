@@ -111,6 +111,7 @@ public class Duck : MonoBehaviour
     public void resetduck()
     {
         initialization();
+        CancelInvoke();
         _rigidbody.isKinematic = true;
         _rigidbody.useGravity = false;
         gameObject.transform.localPosition = initialpos;

@@ -128,7 +128,7 @@ public class GameGUI : MonoBehaviour {
         // The end time is stored per level number with a fixed invariant-style pattern, for
         // example "03/07/2024 14:05:09".
         int levelNo = PlayerPrefs.GetInt("LevelNo");
-        PlayerPrefs.SetString("LevelTime"+ levelNo, DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"));
+        PlayerPrefs.SetString("LevelTime"+ levelNo, DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
         // The "time up" text stays on screen for 2 real seconds before the panel opens. timeScale
         // is only set to 0 inside showgameoverpanel.
         Invoke("showgameoverpanel",2);

@@ -72,14 +72,19 @@ public class GunShop : MonoBehaviour {
         }
 
         //update range in views
-        shotgun1RangeShop.text         = "" + shot1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        shotgun1RangeInventory.text    = "" + shot1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        shotgun2RangeShop.text         = "" + shot2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        shotgun2RangeInventory.text    = "" + shot2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        sniper1RangeShop.text          = "" + sniper1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        sniper1RangeInventory.text     = "" + sniper1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        sniper2RangeShop.text          = "" + sniper2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        sniper2RangeInventory.text     = "" + sniper2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+        if (gunlockpref == "Shotgun1") {
+            shotgun1RangeShop.text         = "" + shot1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+            shotgun1RangeInventory.text    = "" + shot1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+        } else if (gunlockpref == "Shotgun2") {
+            shotgun2RangeShop.text         = "" + shot2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+            shotgun2RangeInventory.text    = "" + shot2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+        } else if (gunlockpref == "Snipergun1") {
+            sniper1RangeShop.text          = "" + sniper1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+            sniper1RangeInventory.text     = "" + sniper1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+        } else if (gunlockpref == "Snipergun2") {
+            sniper2RangeShop.text          = "" + sniper2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+            sniper2RangeInventory.text     = "" + sniper2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+        }
 
     }
 
@@ -162,14 +167,19 @@ public class GunShop : MonoBehaviour {
 		// range needs one element per level, including the highest level reached, or this index
 		// throws.
 		range [index].SetActive (true);
-        shotgun1RangeShop.text = "" + shot1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        shotgun1RangeInventory.text = "" + shot1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        shotgun2RangeShop.text = "" + shot2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        shotgun2RangeInventory.text = "" + shot2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        sniper1RangeShop.text = "" + sniper1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        sniper1RangeInventory.text = "" + sniper1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        sniper2RangeShop.text = "" + sniper2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
-        sniper2RangeInventory.text = "" + sniper2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+        if (gunlockpref == "Shotgun1") {
+            shotgun1RangeShop.text = "" + shot1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+            shotgun1RangeInventory.text = "" + shot1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+        } else if (gunlockpref == "Shotgun2") {
+            shotgun2RangeShop.text = "" + shot2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+            shotgun2RangeInventory.text = "" + shot2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+        } else if (gunlockpref == "Snipergun1") {
+            sniper1RangeShop.text = "" + sniper1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+            sniper1RangeInventory.text = "" + sniper1_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+        } else if (gunlockpref == "Snipergun2") {
+            sniper2RangeShop.text = "" + sniper2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+            sniper2RangeInventory.text = "" + sniper2_rangeValues[PlayerPrefs.GetInt(rangepref)] + "m.";
+        }
     }
 	public void rangeupdatepressed(){
 		int index = PlayerPrefs.GetInt (rangepref);
@@ -199,8 +209,8 @@ public class GunShop : MonoBehaviour {
 
 	public void capacityupdatepressed(){
 		int index = PlayerPrefs.GetInt (capacitypref);
-		// Unlike the range upgrade, no button sound plays here.
 		if (PlayerPrefs.GetInt ("Coins") >= capacityprice [index]) {
+			soundsource.PlayOneShot (btnpresssound);
 			updatecointext (-capacityprice [index]);
 			capacity [index].SetActive (false);
 			index++;

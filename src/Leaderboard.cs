@@ -12,6 +12,12 @@ public class Leaderboard : MonoBehaviour
 
     void Awake()
     {
+        // A later load of scene 0 brings a copy; the kept one stays.
+        if (instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
         DontDestroyOnLoad(gameObject);
     }

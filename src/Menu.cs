@@ -148,7 +148,7 @@ public class Menu : MonoBehaviour
 			DateTime now = DateTime.Now;
 			now = now.AddDays (-1);
 			print (now);
-			PlayerPrefs.SetString("Today", now.ToString("MM/dd/yyyy"));
+			PlayerPrefs.SetString("Today", now.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture));
 		}
 
 		#endregion
@@ -204,7 +204,7 @@ public class Menu : MonoBehaviour
 	public void timecheck(string prefname, int _index)
 	{
 		DateTime _now = System.DateTime.Now;
-		DateTime _index1 = Convert.ToDateTime (PlayerPrefs.GetString (prefname));
+		DateTime _index1 = Convert.ToDateTime (PlayerPrefs.GetString (prefname), System.Globalization.CultureInfo.InvariantCulture);
 		DateTime _added = _index1.AddHours(1);
 		TimeSpan _duration = _added-_now;
 		if (_duration.Hours < 1 && _duration.Minutes<= 0 && _duration.Seconds<= 0) {
@@ -656,8 +656,8 @@ public class Menu : MonoBehaviour
 	}
 	public void SkipPopupOk() 
 	{
-		// The balance must be at least 250 coins, and 200 are deducted.
-		if (PlayerPrefs.GetInt ("Coins") >= 250) {
+		// The balance must cover the 200 coins deducted.
+		if (PlayerPrefs.GetInt ("Coins") >= 200) {
 			PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") - 200);
 			// Emptying the key ends the cooldown at once. Update then stops polling it and the
 			// location becomes selectable.

@@ -40,8 +40,8 @@ public class Player : MonoBehaviour {
 			transform.rotation = DuckManager.instance.playerpositions [0].rotation;	
 		}
 
-		horizontalangle = transform.eulerAngles.y;
-		verticalangle = transform.eulerAngles.x;
+		horizontalangle = Mathf.DeltaAngle (0, transform.eulerAngles.y);
+		verticalangle = Mathf.DeltaAngle (0, transform.eulerAngles.x);
 	}
 
 	void Update ()
@@ -73,11 +73,13 @@ public class Player : MonoBehaviour {
 			}
 			float distance = Vector3.Distance (transform.position, targetpoint.position);
 			// Within 1 unit the player snaps to the stand's exact pose, which also removes any
-			// leftover bob offset. The first-person camera and UI are then restored.
+			// leftover bob offset. Aiming starts from the stand's heading, and the first-person
+			// camera and UI are then restored.
 			if (distance < 1)
 			{
 				transform.position = targetpoint.position;
 				transform.rotation = targetpoint.rotation;
+				horizontalangle = Mathf.DeltaAngle (0, transform.eulerAngles.y);
 				allowmovement = false;
 				fpscamera.gameObject.SetActive (true);
 				player3D.SetActive (false);

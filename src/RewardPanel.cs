@@ -39,7 +39,7 @@ public class RewardPanel : MonoBehaviour {
 		if (LowcoinsPanel) {
 			DateTime _now = System.DateTime.Now;
 			print ("Current date : " + _now);
-			DateTime _index1 = Convert.ToDateTime (PlayerPrefs.GetString ("Today"));
+			DateTime _index1 = Convert.ToDateTime (PlayerPrefs.GetString ("Today"), System.Globalization.CultureInfo.InvariantCulture);
 			print ("Pdate : " + _index1);
 			TimeSpan _duration = _now - _index1;
 			print ("Time Span : " + _duration.Days);

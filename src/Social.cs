@@ -14,6 +14,12 @@ public class Social : MonoBehaviour
 
     void Awake()
     {
+        // A later load of scene 0 brings a copy; the kept one stays.
+        if (instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
         DontDestroyOnLoad(gameObject);
     }
@@ -23,7 +29,7 @@ public class Social : MonoBehaviour
         Application.OpenURL("https://www.facebook.com/sharer/sharer.php?u=" + WWW.EscapeURL(storelink));
         // Today is the day of the last share, in Menu.Start's format. RewardPanel offers the share
         // again once a full day has passed.
-        PlayerPrefs.SetString("Today", DateTime.Now.ToString("MM/dd/yyyy"));
+        PlayerPrefs.SetString("Today", DateTime.Now.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture));
         VideoAds.reward(scene, rewardcoins);
     }
 }

@@ -20,6 +20,12 @@ public class VideoAds : MonoBehaviour
 
     void Awake()
     {
+        // A later load of scene 0 brings a copy; the kept one stays.
+        if (instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
         DontDestroyOnLoad(gameObject);
         rewardBasedVideo = RewardBasedVideoAd.Instance;

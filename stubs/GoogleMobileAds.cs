@@ -56,6 +56,12 @@ namespace GoogleMobileAds.Api
             if (shown) Console.WriteLine("[ads] banner hidden");
             shown = false;
         }
+
+        public void Destroy()
+        {
+            Console.WriteLine("[ads] banner " + adUnitId + " destroyed");
+            shown = false;
+        }
     }
 
     public class InterstitialAd

@@ -114,6 +114,10 @@ namespace UnityEngine
         public static void SetTouches(params Vector2[] positions) =>
             Input.touches = positions.Select((p, i) => new Touch { fingerId = i, position = p }).ToArray();
 
+        /// <summary>Only the finger of that id on the screen, the others lifted.</summary>
+        public static void SetTouch(int fingerId, Vector2 position) =>
+            Input.touches = new[] { new Touch { fingerId = fingerId, position = position } };
+
         static bool Runs(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 
         static IEnumerable<GameObject> Tree(GameObject go) => new[] { go }.Concat(go.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));

@@ -138,6 +138,13 @@ namespace UnityEngine
         public static float Round(float f) => MathF.Round(f);
         public static float Abs(float f) => MathF.Abs(f);
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
+
+        /// <summary>The shortest turn from current to target, in degrees from -180 to 180.</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = (target - current) % 360;
+            return d > 180 ? d - 360 : d < -180 ? d + 360 : d;
+        }
     }
 
     public static class Random

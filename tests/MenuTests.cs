@@ -21,6 +21,11 @@ public class MenuTests : Game
         Host.LoadScene(0);
         Assert.Equal(3, Pref("ShotGunBullets"));
         Assert.Equal(2, Pref("Played"));
+        Assert.Single(Host.Objects, g => g.GetComponent<AdsManager>() != null);
+        Assert.Single(Host.Objects, g => g.GetComponent<VideoAds>() != null);
+        GameObject.Find("AdsManager").SendMessage("loadlevel");
+        Host.Frame();
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
     }
 
     [Fact]
@@ -138,10 +143,14 @@ public class MenuTests : Game
     public void GunShopSpendsCoinsOnUnlockRangeAndCapacityElseOpensTheLowCoinPanel()
     {
         Set("Coins", 1300);
+        Set("Shotgun1Range", 2);
         Menus("shopenterpressed", "weaponshoppressed", "shotgunshoppressed");
+        Play.Tap("Shotgun1Shop", "nextbtnpressed");
+        Play.Tap("Shotgun2Shop", "previousbtnpressed");
         Play.Tap("Shotgun1Shop", "nextbtnpressed");
         GunShop shop = Get<GunShop>("Shotgun2Shop");
         Assert.True(shop.lockpanel.activeSelf);
+        Assert.Equal("35m.", shop.shotgun2RangeShop.text);
         Assert.Contains("[analytics] Shotgun2_Unlock", Printed(() => Play.Tap("Shotgun2Shop", "buygunpressed")));
         Assert.Equal(300, Pref("Coins"));
         Assert.True(shop.unlockpanel.activeSelf && shop.range[0].activeSelf);
@@ -174,7 +183,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void LocationsCoolDownWithAClockUnlessSkippedFor200Of250Coins()
+    public void LocationsCoolDownWithAClockUnlessSkippedFor200Coins()
     {
         Menu m = Menu;
         Play.Tap("Menu", "levelpressed", "1");
@@ -187,7 +196,7 @@ public class MenuTests : Game
         Assert.StartsWith("00:39:", m.timetext[2].text);
         Play.Tap("Menu", "levelpressed", "2");
         Assert.True(m.locationlockpopup.activeSelf && !m.levelenterbtns[2].activeSelf);
-        Set("Coins", 249);
+        Set("Coins", 199);
         Play.Tap("Menu", "SkipPressed", "2");
         Play.Tap("Menu", "SkipPopupOk");
         Assert.True(m.notEnoughPopup.activeSelf);
@@ -196,10 +205,10 @@ public class MenuTests : Game
         Play.Tap("Menu", "SkipPressed", "2");
         Play.Tap("Menu", "SkipPopupCancel");
         Assert.False(m.skipPopUp.activeSelf);
-        Set("Coins", 250);
+        Set("Coins", 200);
         Play.Tap("Menu", "SkipPressed", "2");
         Play.Tap("Menu", "SkipPopupOk");
-        Assert.Equal(50, Pref("Coins"));
+        Assert.Equal(0, Pref("Coins"));
         Assert.Equal("", PlayerPrefs.GetString("LevelTime2"));
         Assert.False(m.levelclocks[2].activeSelf);
     }

@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -61,6 +63,17 @@ public class RoundTests : Game
         Play.Drag(10000, 10000);
         Assert.Equal(90f, player.transform.eulerAngles.y, 2);
         Assert.Equal(330f, player.fpscamera.localEulerAngles.x, 2);
+        ScreenTouch aim = Get<ScreenTouch>("Aim");
+        Host.SetTouches(Vector2.zero, Vector2.zero);
+        aim.OnPointerDown(new PointerEventData { pointerId = 1, position = Vector2.zero });
+        Host.SetTouch(1, new Vector2(-100, 0));
+        Host.Frame();
+        Assert.Equal(80f, player.transform.eulerAngles.y, 2);
+        Play.Tap("GameGUI", "restrat");
+        DuckManager.instance.playerpositions[0].rotation = Quaternion.Euler(0, -10, 0);
+        Play.Wait(3);
+        Play.Drag(-100, 0);
+        Assert.Equal(340f, Get<Player>("Player").transform.eulerAngles.y, 2);
     }
 
     [Fact]
@@ -212,15 +225,33 @@ public class RoundTests : Game
     }
 
     [Fact]
+    public void ADuckShotJustBeforeItsFlockRespawnsFliesOnInTheNewFlock()
+    {
+        Hunt();
+        Play.Wait(3);
+        Play.Key(KeyCode.F);
+        Play.Wait(1);
+        DuckManager manager = DuckManager.instance;
+        Rigidbody shot = manager.squareducks.Select(d => d.GetComponent<Rigidbody>()).First(b => !b.isKinematic);
+        while (!shot.isKinematic)
+            for (int i = 0; i < 9; i++) manager.countducks();
+        Play.Wait(3);
+        Assert.True(shot.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void QOrSixKillsWalkThePlayerToTheNextStand()
     {
         Hunt();
         Player player = Get<Player>("Player");
+        DuckManager.instance.playerpositions[1].rotation = Quaternion.Euler(0, -20, 0);
         Play.Key(KeyCode.Q);
         Assert.False(player.fpscamera.gameObject.activeSelf || player.canvas.activeSelf);
         Play.Wait(5);
         Assert.Equal(DuckManager.instance.playerpositions[1].position, player.transform.position);
         Assert.True(player.fpscamera.gameObject.activeSelf && player.canvas.activeSelf);
+        Play.Drag(100, 0);
+        Assert.Equal(350f, player.transform.eulerAngles.y, 2);
         for (int i = 0; i < 6; i++) Gui.addscore(3);
         Play.Wait(2.2f);
         Assert.False(player.fpscamera.gameObject.activeSelf);
@@ -255,6 +286,7 @@ public class RoundTests : Game
     [Fact]
     public void TimeUpEndsTheRoundSavesItsTotalsOnceAndCoolsTheLocationDown()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Set("Score", 5);
         Hunt();
         Play.Wait(3);
