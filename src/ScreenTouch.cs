@@ -28,7 +28,8 @@ public class ScreenTouch : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 		{
 				// The delta is measured since the previous frame, not since the press, because
 				// initialposition is moved up each frame.
-				currentposition = System.Array.Find (Input.touches, t => t.fingerId == touchid).position - initialposition ;
+				Vector2 _position = System.Array.Find (Input.touches, t => t.fingerId == touchid).position;
+				currentposition = _position - initialposition ;
 				
 				// Per-axis dead zone. Moves of draghold pixels or less, 2.5 by default, count as
 				// zero, which filters out jitter.
@@ -42,7 +43,7 @@ public class ScreenTouch : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 					currentposition.y = 0;
 				}
 				
-				initialposition = System.Array.Find (Input.touches, t => t.fingerId == touchid).position;
+				initialposition = _position;
 				player.fpsrotation (currentposition.x,currentposition.y);
 				
 				
