@@ -211,7 +211,7 @@ public class BulletManager : MonoBehaviour {
                 PlayerPrefs.SetInt("sniperBullets", sniperBullets);
                 PlayerPrefs.SetInt("Coins", (PlayerPrefs.GetInt("Coins") - totalprice));
                 PlayerPrefs.Save();
-                GameObject.Find("BulletModel").gameObject.SetActive(false);
+                GameObject.Find("BulletModel").SetActive(false);
                 // Zoom is toggled off before DefaultGun switches guns, so the sniper does not stay
                 // zoomed.
                 if (GameObject.FindGameObjectWithTag("Gun").GetComponent<Gun>().isSpiner)
@@ -241,10 +241,10 @@ public class BulletManager : MonoBehaviour {
 
     public void cancelBtn()
     {
-        BulletModelPanel.gameObject.SetActive(false);
+        BulletModelPanel.SetActive(false);
         if (message != null)
         {
-            message.gameObject.SetActive(true);
+            message.SetActive(true);
         }
     }
 
@@ -253,7 +253,7 @@ public class BulletManager : MonoBehaviour {
         // Marks the game paused before going home, for GameGUI.homepressed.
         GameGUI.instance.ispause = true;
         GameGUI.instance.homepressed();
-        GameObject.Find("BulletModel").gameObject.SetActive(false);
+        GameObject.Find("BulletModel").SetActive(false);
     } 
     #endregion
 }

@@ -103,8 +103,8 @@ public class Duck : MonoBehaviour
         {
             _animation = GetComponent<Animation>();
             _rigidbody = GetComponent<Rigidbody>();
-            initialpos = gameObject.transform.localPosition;
-            initialrot = gameObject.transform.localRotation;
+            initialpos = transform.localPosition;
+            initialrot = transform.localRotation;
         }
     }
 
@@ -114,8 +114,8 @@ public class Duck : MonoBehaviour
         CancelInvoke();
         _rigidbody.isKinematic = true;
         _rigidbody.useGravity = false;
-        gameObject.transform.localPosition = initialpos;
-        gameObject.transform.localRotation = initialrot;
+        transform.localPosition = initialpos;
+        transform.localRotation = initialrot;
         index = 0;
         isdead = false;
         gameObject.SetActive(true);

@@ -339,7 +339,7 @@ public class Gun : MonoBehaviour {
             switchBtn.SetActive(false);
 			crosshair.SetActive (false);
 			// Turns off the main camera's rendering while the binocular view is shown.
-			_camera.GetComponent<Camera> ().enabled = false;
+			_camera.enabled = false;
 		} else {
 			binoculars.SetActive (false);
 			binoImage.SetActive (false);
@@ -347,7 +347,7 @@ public class Gun : MonoBehaviour {
             fireBtn.SetActive(true);
             switchBtn.SetActive(true);
 			crosshair.SetActive (true);
-			_camera.GetComponent<Camera> ().enabled = true;
+			_camera.enabled = true;
 		}
 	}
 	IEnumerator playsound(float time,AudioClip sound){

@@ -96,7 +96,7 @@ public class Menu : MonoBehaviour
 		screenholder = new Stack<GameObject>();
 		// The menu is the stack's bottom entry. backpressed never pops it and opens the exit
 		// prompt instead.
-		screenholder.Push(this.menupanel);
+		screenholder.Push(menupanel);
 		// Reselects the last location only if its cooldown key is empty. Otherwise, or on a first
 		// run, the pointer rests on the shop button.
 		if (PlayerPrefs.GetString("lastlevelclicked")!=string.Empty) {

@@ -22,12 +22,12 @@ public class RewardPanel : MonoBehaviour {
 	{
 		gameObject.SetActive (false);
 		FirebaseAnalytics.LogEvent ("RewardChest", "Claim", 1);
-		rewardSuccessPopUp.gameObject.SetActive (true);
+		rewardSuccessPopUp.SetActive (true);
 	}
 	public void okBtn()
 	{
 		gameObject.SetActive (false);
-		rewardSuccessPopUp.gameObject.SetActive (false);
+		rewardSuccessPopUp.SetActive (false);
 	}
 
 	void OnEnable(){
@@ -68,7 +68,7 @@ public class RewardPanel : MonoBehaviour {
 		// Closes this panel and its parent before opening the shop through the object named
 		// "Menu".
 		transform.parent.gameObject.SetActive (false);
-		transform.gameObject.SetActive (false);
+		gameObject.SetActive (false);
 		GameObject.Find ("Menu").GetComponent<Menu> ().shopenterpressed ();
 	}
 
