@@ -85,16 +85,16 @@ public class Animals : MonoBehaviour
 
     void switchstate()
     {
-        int temp = Random.Range(0, 2);
+        int state = Random.Range(0, 2);
         // State rolls are ignored while alerted, so running continues until alertOff.
         if (!isAlert)
         {
-            if (temp == 0)
+            if (state == 0)
             {
                 isidle = true;
                 _animation.Play(idleanim.name);
             }
-            else if (temp == 1)
+            else if (state == 1)
             {
                 isidle = false;
                 _animation.Play(Walkanim.name);

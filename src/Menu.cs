@@ -204,8 +204,8 @@ public class Menu : MonoBehaviour
 	public void timecheck(string prefname, int _index)
 	{
 		DateTime _now = System.DateTime.Now;
-		DateTime _index1 = Convert.ToDateTime (PlayerPrefs.GetString (prefname), System.Globalization.CultureInfo.InvariantCulture);
-		DateTime _added = _index1.AddHours(1);
+		DateTime _started = Convert.ToDateTime (PlayerPrefs.GetString (prefname), System.Globalization.CultureInfo.InvariantCulture);
+		DateTime _added = _started.AddHours(1);
 		TimeSpan _duration = _added-_now;
 		if (_duration.Hours < 1 && _duration.Minutes<= 0 && _duration.Seconds<= 0) {
 			PlayerPrefs.SetString (prefname, string.Empty);
@@ -530,23 +530,23 @@ public class Menu : MonoBehaviour
 
 		_soundsource.PlayOneShot(btnpress);
 
-		bool isallcompleted = false;
+		bool isfound = false;
 		int count = 0;
 		// Finds the lowest location index with no cooldown. count stops at that index, or reaches
 		// the array length if every location is locked.
-		while (!isallcompleted && count < levelenterbtns.Length) 
+		while (!isfound && count < levelenterbtns.Length) 
 		{
 			if(PlayerPrefs.GetString("LevelTime"+count)==string.Empty)
 			{
-				isallcompleted = true;
+				isfound = true;
 			}
-			if(!isallcompleted)
+			if(!isfound)
 			{
 				count++;
 			}
 		}
 
-		if (isallcompleted) 
+		if (isfound) 
 		{
 			openBulletModel();
 			levelindex = count;

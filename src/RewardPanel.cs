@@ -39,9 +39,9 @@ public class RewardPanel : MonoBehaviour {
 		if (LowcoinsPanel) {
 			DateTime _now = System.DateTime.Now;
 			print ("Current date : " + _now);
-			DateTime _index1 = Convert.ToDateTime (PlayerPrefs.GetString ("Today"), System.Globalization.CultureInfo.InvariantCulture);
-			print ("Pdate : " + _index1);
-			TimeSpan _duration = _now - _index1;
+			DateTime _lastshare = Convert.ToDateTime (PlayerPrefs.GetString ("Today"), System.Globalization.CultureInfo.InvariantCulture);
+			print ("Pdate : " + _lastshare);
+			TimeSpan _duration = _now - _lastshare;
 			print ("Time Span : " + _duration.Days);
 			// The share button set shows when at least one full day has passed since the stored
 			// Today date.
