@@ -1,12 +1,10 @@
 using UnityEngine;
 
 public class BulletGUIModel : MonoBehaviour {
-    #region SnipingMode.cs
     void OnEnable()
     {
         // Reloads the shop's counts from PlayerPrefs every time this model is shown, discarding
         // any unsaved selection.
         GameObject.Find("BulletsModelManager").GetComponent<BulletManager>().UpdateBulletGUIOutside();
     }
-    #endregion
 }

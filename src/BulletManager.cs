@@ -38,7 +38,7 @@ public class BulletManager : MonoBehaviour {
 
     void Update() { }
 
-    #region Welcome.cs
+    #region Menu
     public void AddShotgunBullets()
     {
         // The cap is 25 shotgun rounds, counting rounds already owned.
@@ -198,7 +198,7 @@ public class BulletManager : MonoBehaviour {
     }
     #endregion
 
-    #region Playmode.cs
+    #region GamePlay
 
     public void ContinueBtn()
     {

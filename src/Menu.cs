@@ -87,7 +87,7 @@ public class Menu : MonoBehaviour
 	public GameObject skipPopUp;
 	public GameObject notEnoughPopup;
 
-	[Header("Rate US")]
+	[Header("Social")]
 	public GameObject SocialPanel;
 
 	void Start ()
