@@ -78,7 +78,7 @@ public class AdsManager : MonoBehaviour
 
 	void loadlevel()
 	{
-		SceneManager.LoadScene(1);
+		SceneManager.LoadScene(scene_no);
 	}
 
 	private void requestBanner()
@@ -171,8 +171,7 @@ public class AdsManager : MonoBehaviour
 
 	AdRequest createAdRequest()
 	{
-		string AdMobDeviceId = string.Empty;
-		AdMobDeviceId = GetAndroidAdMobID();
+		string AdMobDeviceId = GetAndroidAdMobID();
 		// The hashed device id is registered as a test device only in test_mode. Otherwise an
 		// empty id is passed.
 		return new AdRequest.Builder().AddTestDevice("SIMULATOR").AddTestDevice(test_mode ? AdMobDeviceId : string.Empty).Build();
